@@ -1,0 +1,23 @@
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.ComponentModel;
+using Microsoft.SharePoint;
+using Microsoft.SharePoint.WebControls;
+
+namespace Login.User_Registration
+{
+    [ToolboxItemAttribute(false)]
+    public class User_Registration : WebPart
+    {
+        // Visual Studio might automatically update this path when you change the Visual Web Part project item.
+        private const string _ascxPath = @"~/_CONTROLTEMPLATES/Login/User Registration/User RegistrationUserControl.ascx";
+
+        protected override void CreateChildControls()
+        {
+            Control control = Page.LoadControl(_ascxPath);
+            Controls.Add(control);
+        }
+    }
+}
