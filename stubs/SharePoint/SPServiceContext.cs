@@ -1,0 +1,18 @@
+// Stand-in for SharePoint's SPServiceContext: the service applications of a site.
+namespace Microsoft.SharePoint
+{
+    public class SPServiceContext
+    {
+        private SPServiceContext(SPSite site)
+        {
+            Site = site;
+        }
+
+        internal SPSite Site { get; private set; }
+
+        public static SPServiceContext GetContext(SPSite site)
+        {
+            return new SPServiceContext(site);
+        }
+    }
+}
