@@ -45,7 +45,7 @@ namespace Login.Tests
         }
 
         /// <summary>Posts the form back with its fields, the given values and a click on the named button.</summary>
-        public Browser Submit(string button, IDictionary<string, string> values = null, string eventTarget = null)
+        public Browser Submit(string button, IDictionary<string, string> values = null, string eventTarget = null, string eventArgument = "")
         {
             var form = Fields();
             foreach (var value in values ?? new Dictionary<string, string>())
@@ -57,6 +57,7 @@ namespace Login.Tests
             if (eventTarget != null)
             {
                 form["__EVENTTARGET"] = eventTarget;
+                form["__EVENTARGUMENT"] = eventArgument;
             }
             else if (Regex.IsMatch(Html, "type=\"image\"[^>]*name=\"" + Regex.Escape(Name(button)) + "\"|name=\"" + Regex.Escape(Name(button)) + "\"[^>]*type=\"image\""))
             {
