@@ -1,22 +1,23 @@
 #!/usr/bin/env bash
-# Builds, lays out and serves the site on this machine: the SQL Server stand-in on loopback,
-# Mono's fastcgi server behind nginx.
+# Builds, lays out and serves the site on this machine: the SQL Server and SMTP stand-ins on
+# loopback, Mono's fastcgi server behind nginx.
 #   ./site.sh start   build, lay out and start; prints the address to open
 #   ./site.sh stop    stop what start started
 #   ./site.sh test    start, run the tests, stop
-# Settings (environment): WEB_PORT (8080), SQL_PORT (14330), FCGI_PORT (9000).
+# Settings (environment): WEB_PORT (8080), SQL_PORT (14330), SMTP_PORT (2525), FCGI_PORT (9000).
 set -euo pipefail
 ROOT=$(cd "$(dirname "$0")" && pwd)
 RUN=$ROOT/.site
 WWW=$RUN/www
 WEB_PORT=${WEB_PORT:-8080}
 SQL_PORT=${SQL_PORT:-14330}
+SMTP_PORT=${SMTP_PORT:-2525}
 FCGI_PORT=${FCGI_PORT:-9000}
-export MONO_ENV_OPTIONS=${MONO_ENV_OPTIONS:-}
 
 build() {
     dotnet build "$ROOT/src/Login.csproj" -c Release -nologo -v q
     dotnet build "$ROOT/stubs/SqlServer/SqlServer.csproj" -c Release -nologo -v q
+    dotnet build "$ROOT/stubs/Smtp/Smtp.csproj" -c Release -nologo -v q
 }
 
 layout() {
@@ -31,7 +32,7 @@ layout() {
         cp "$ascx" "$WWW/_CONTROLTEMPLATES/Login/${item//_/ }/${item//_/ }UserControl.ascx"
     done
     sed -e "s|127.0.0.1,14330|127.0.0.1,$SQL_PORT|" \
-        -e "s|pickupDirectoryLocation=\"[^\"]*\"|pickupDirectoryLocation=\"$RUN/mail\"|" \
+        -e "s|port=\"2525\"|port=\"$SMTP_PORT\"|" \
         "$ROOT/src/web.config" > "$WWW/web.config"
     cat > "$RUN/nginx.conf" <<CONF
 worker_processes 1;
@@ -76,6 +77,8 @@ start() {
     layout
     nohup mono "$ROOT/stubs/SqlServer/bin/Release/net48/SqlServer.exe" "$SQL_PORT" "$ROOT/src/Database/Login.sql" \
         > "$RUN/logs/sqlserver.log" 2>&1 & echo $! > "$RUN/sqlserver.pid"
+    nohup mono "$ROOT/stubs/Smtp/bin/Release/net48/Smtp.exe" "$SMTP_PORT" "$RUN/mail" \
+        > "$RUN/logs/smtp.log" 2>&1 & echo $! > "$RUN/smtp.pid"
     nohup fastcgi-mono-server4 /applications=/:"$WWW" /socket=tcp:127.0.0.1:$FCGI_PORT /loglevels=Standard \
         > "$RUN/logs/fastcgi.log" 2>&1 & echo $! > "$RUN/fastcgi.pid"
     nginx -c "$RUN/nginx.conf" -p "$RUN"
@@ -85,7 +88,7 @@ start() {
 
 stop() {
     [ -f "$RUN/nginx.pid" ] && nginx -c "$RUN/nginx.conf" -p "$RUN" -s stop 2>/dev/null || true
-    for name in fastcgi sqlserver; do
+    for name in fastcgi sqlserver smtp; do
         if [ -f "$RUN/$name.pid" ]; then kill "$(cat "$RUN/$name.pid")" 2>/dev/null || true; rm -f "$RUN/$name.pid"; fi
     done
     echo "Site stopped."

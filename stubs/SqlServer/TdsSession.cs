@@ -153,10 +153,12 @@ namespace SqlServerStandIn
             }
             catch (SqlError e)
             {
+                Console.WriteLine(procedure + ": error " + e.Number + " " + e.Message);
                 reply.Error(e.Number, e.Message, procedure);
                 reply.Done(0xFE, 0x02, 0, 0);
                 return;
             }
+            Console.WriteLine(procedure + ": " + call.ReturnStatus);
             reply.ReturnStatus(call.ReturnStatus);
             for (int i = 0; i < parameters.Count; i++)
             {
