@@ -110,10 +110,11 @@ namespace Login.Tests
             return true;
         }
 
+        /// <summary>The mails to the recipient in the pickup folder.</summary>
         public static string[] Mails(string recipient)
         {
             return Directory.GetFiles(MailDirectory, "*.eml").Select(File.ReadAllText)
-                .Where(m => m.Contains("To: " + recipient)).ToArray();
+                .Where(m => m.Contains("To: " + recipient + "\r\n")).ToArray();
         }
 
         private Dictionary<string, string> Fields()
