@@ -74,7 +74,7 @@ namespace Login.Forgot_Password
                     reader.Dispose();
                     body = body.Replace("@@mail@@", HttpUtility.HtmlEncode(txtEmail.Text));
                     SPSite objSite = SPContext.Current.Site;
-                    body = body.Replace("@@linkurlric@@", objSite.Url.ToString() + "/_layouts/ResetPasswordZalbelia/Reset Password.aspx?ID=" + guid.ToString() + "&PageID=" + strUniqueIdentifier.ToString() + "&RICID=" + strUserGUID.ToString() + "&Name=" + HttpUtility.UrlEncode(txtEmail.Text.Trim()));
+                    body = body.Replace("@@linkurlric@@", objSite.Url.ToString() + "/_layouts/ResetPasswordZALBELIA/Reset Password.aspx?ID=" + guid.ToString() + "&PageID=" + strUniqueIdentifier.ToString() + "&RICID=" + strUserGUID.ToString() + "&Name=" + HttpUtility.UrlEncode(txtEmail.Text.Trim()));
                 }
                 if (emailClass.SendMail(arryMail, string.Empty, string.Empty, "ZALBELIA Password Reset", body) == true)
                 {
