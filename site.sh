@@ -75,6 +75,7 @@ start() {
     stop >/dev/null 2>&1 || true
     build
     layout
+    cd "$RUN"
     nohup mono "$ROOT/stubs/SqlServer/bin/Release/net48/SqlServer.exe" "$SQL_PORT" "$ROOT/src/Database/Login.sql" \
         > "$RUN/logs/sqlserver.log" 2>&1 & echo $! > "$RUN/sqlserver.pid"
     nohup mono "$ROOT/stubs/Smtp/bin/Release/net48/Smtp.exe" "$SMTP_PORT" "$RUN/mail" \

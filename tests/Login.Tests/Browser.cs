@@ -18,7 +18,14 @@ namespace Login.Tests
         public static readonly string MailDirectory = Environment.GetEnvironmentVariable("MAIL_DIR") ?? "../.site/mail";
         public const string AdminName = "admin", AdminPassword = "admin#2010";
 
+        private static readonly object Drawing = new object(); // libgdiplus is not safe to use from several threads at once
         private readonly HttpClient client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() });
+
+        public Browser()
+        {
+            // An up-level browser, so that pages render their client script as they do for users.
+            client.DefaultRequestHeaders.UserAgent.ParseAdd("Mozilla/5.0 (X11; Linux x86_64) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/120.0 Safari/537.36");
+        }
 
         public string Html { get; private set; }
         public Uri Url { get; private set; }
@@ -91,7 +98,9 @@ namespace Login.Tests
         public string CaptchaTotal()
         {
             string source = HttpUtility.HtmlDecode(Attribute(Regex.Match(Html, "<img[^>]*id=\"[^\"]*_imgCaptcha\"[^>]*>").Value, "src"));
-            using (var image = new Bitmap(new MemoryStream(client.GetByteArrayAsync(new Uri(Url, source)).Result)))
+            byte[] png = client.GetByteArrayAsync(new Uri(Url, source)).Result;
+            lock (Drawing)
+            using (var image = new Bitmap(new MemoryStream(png)))
             {
                 for (int first = 1; first < 10; first++)
                     for (int second = 1; second < 10; second++)

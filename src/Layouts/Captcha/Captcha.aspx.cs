@@ -16,6 +16,9 @@ namespace Login.Layouts.Captcha
     {
         private static readonly Random random = new Random();
 
+        // libgdiplus, behind System.Drawing on Mono, is not safe to draw with from several threads at once.
+        private static readonly object drawing = new object();
+
         protected void Page_Load(object sender, EventArgs e)
         {
             int first, second;
@@ -26,10 +29,12 @@ namespace Login.Layouts.Captcha
             }
             Session["answer"] = (first + second).ToString();
 
-            using (Bitmap image = Draw(first, second))
             using (MemoryStream png = new MemoryStream())
             {
-                image.Save(png, ImageFormat.Png);
+                lock (drawing)
+                {
+                    using (Bitmap image = Draw(first, second)) image.Save(png, ImageFormat.Png);
+                }
                 Response.Clear();
                 Response.ContentType = "image/png";
                 Response.Cache.SetCacheability(HttpCacheability.NoCache);
@@ -41,15 +46,18 @@ namespace Login.Layouts.Captcha
         /// <summary>The image of "first + second =".</summary>
         public static Bitmap Draw(int first, int second)
         {
-            Bitmap image = new Bitmap(110, 30);
-            using (Graphics graphics = Graphics.FromImage(image))
-            using (Font font = new Font(FontFamily.GenericSansSerif, 14, FontStyle.Bold))
+            lock (drawing)
             {
-                graphics.Clear(Color.WhiteSmoke);
-                graphics.TextRenderingHint = TextRenderingHint.SingleBitPerPixelGridFit;
-                graphics.DrawString(first + " + " + second + " =", font, Brushes.DarkBlue, 4, 4);
+                Bitmap image = new Bitmap(110, 30);
+                using (Graphics graphics = Graphics.FromImage(image))
+                using (Font font = new Font(FontFamily.GenericSansSerif, 14, FontStyle.Bold))
+                {
+                    graphics.Clear(Color.WhiteSmoke);
+                    graphics.TextRenderingHint = TextRenderingHint.SingleBitPerPixelGridFit;
+                    graphics.DrawString(first + " + " + second + " =", font, Brushes.DarkBlue, 4, 4);
+                }
+                return image;
             }
-            return image;
         }
 
         protected override bool AllowAnonymousAccess
