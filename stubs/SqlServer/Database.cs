@@ -20,7 +20,7 @@ namespace SqlServerStandIn
 
     internal sealed class Membership
     {
-        public string Password, PasswordSalt, Email, PasswordQuestion, PasswordAnswer, Comment;
+        public string Password, PasswordSalt, Email, PasswordQuestion, PasswordAnswer;
         public int PasswordFormat, FailedPasswordAttemptCount, FailedPasswordAnswerAttemptCount;
         public bool IsApproved, IsLockedOut;
         public DateTime CreateDate, LastLoginDate, LastPasswordChangedDate, LastLockoutDate,
@@ -149,7 +149,7 @@ namespace SqlServerStandIn
         private static object[] UserRow(User user)
         {
             Membership m = user.Membership;
-            return new object[] { m.Email, m.PasswordQuestion, m.Comment, m.IsApproved, m.CreateDate, m.LastLoginDate,
+            return new object[] { m.Email, m.PasswordQuestion, null, m.IsApproved, m.CreateDate, m.LastLoginDate,
                 user.LastActivityDate, m.LastPasswordChangedDate, user.UserId, m.IsLockedOut, m.LastLockoutDate };
         }
 
