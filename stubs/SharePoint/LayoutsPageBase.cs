@@ -1,6 +1,7 @@
 // Stand-in for SharePoint's LayoutsPageBase: an application page under /_layouts/
 // that sends a visitor who has not signed in to the sign-in page unless it allows anonymous access.
 using System;
+using System.Web;
 using System.Web.Security;
 using System.Web.UI;
 
@@ -17,8 +18,7 @@ namespace Microsoft.SharePoint.WebControls
         {
             if (!AllowAnonymousAccess && !Request.IsAuthenticated)
             {
-                FormsAuthentication.RedirectToLoginPage();
-                Response.End();
+                Response.Redirect(FormsAuthentication.LoginUrl + "?ReturnUrl=" + HttpUtility.UrlEncode(Request.RawUrl));
                 return;
             }
             base.OnPreInit(e);
