@@ -64,7 +64,7 @@ CONF
 
 wait_for() { # url
     for _ in $(seq 1 120); do
-        if curl -s -o /dev/null "$1"; then return 0; fi
+        if curl -sf -o /dev/null "$1"; then return 0; fi
         sleep 1
     done
     echo "no answer from $1" >&2
