@@ -3,16 +3,13 @@ namespace Microsoft.SharePoint
 {
     public class SPServiceContext
     {
-        private SPServiceContext(SPSite site)
+        private SPServiceContext()
         {
-            Site = site;
         }
-
-        internal SPSite Site { get; private set; }
 
         public static SPServiceContext GetContext(SPSite site)
         {
-            return new SPServiceContext(site);
+            return new SPServiceContext();
         }
     }
 }
