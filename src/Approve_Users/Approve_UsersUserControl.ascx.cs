@@ -111,7 +111,7 @@ namespace Login.Approve_Users
             try
             {
 
-                if (e.CommandName == "Select")
+                if (e.CommandName == "Select" && objLoginUtility.IsSiteAdministrator())
                 {
                     string UserName = string.Empty;
                     string FirstName = string.Empty;
@@ -157,6 +157,7 @@ namespace Login.Approve_Users
                         dt = objLoginUtility.GetUsersData();
                     else
                         dt = objLoginUtility.GetUsersData(txtSearch.Text);
+                    Session["UsersTable"] = dt;
 
                     if (this.ViewState["Sort"] != null)
                         dt.DefaultView.Sort = this.ViewState["Sort"].ToString();

@@ -46,6 +46,17 @@ namespace Login.Tests
             return Submit("btnSignIn", new Dictionary<string, string> { { "txtUserName", userName }, { "txtPassword", password } });
         }
 
+        /// <summary>Signs in as another user and goes back to the page that was open, as a shared browser would.</summary>
+        public Browser SignInOnOpenPage(string userName, string password)
+        {
+            string html = Html;
+            Uri url = Url;
+            SignIn(userName, password);
+            Html = html;
+            Url = url;
+            return this;
+        }
+
         public bool SignedIn
         {
             get { return Html.Contains("Signed in as"); }

@@ -77,6 +77,8 @@ namespace Login.Tests
 
             Click(admin, userName);
             Assert.Equal("Approved", Row(admin, userName)[3]);
+            Sort(admin);
+            Assert.Equal("Approved", Row(admin, userName)[3]);
             Assert.True(new Browser().SignIn(userName, Forms.Password).SignedIn);
 
             Click(admin, userName);
@@ -97,11 +99,24 @@ namespace Login.Tests
 
             admin.Submit("imbSearch", new Dictionary<string, string> { { "txtSearch", prefix } });
             Assert.Equal(userNames, UserNames(admin));
-            string grid = Regex.Match(admin.Html, @"__doPostBack\((?:'|&#39;)([^'&]*)(?:'|&#39;),(?:'|&#39;)Sort\$UserName").Groups[1].Value;
-            admin.Submit(null, null, grid, "Sort$UserName");
+            Sort(admin);
             Assert.Equal(userNames, UserNames(admin));
-            admin.Submit(null, null, grid, "Sort$UserName");
+            Sort(admin);
             Assert.Equal(userNames.Reverse(), UserNames(admin));
+        }
+
+        [Fact]
+        public void MemberOnAnAdministratorsOpenPageApprovesNobody()
+        {
+            string userName = Browser.NewUserName(), memberName = Browser.NewUserName();
+            Forms.Register(userName);
+            Forms.Add(memberName);
+            var browser = new Browser().SignIn(Browser.AdminName, Browser.AdminPassword).Open(Forms.ApproveUsersPage)
+                .Submit("imbSearch", new Dictionary<string, string> { { "txtSearch", userName } });
+
+            Click(browser.SignInOnOpenPage(memberName, Forms.Password), userName);
+
+            Assert.False(new Browser().SignIn(userName, Forms.Password).SignedIn);
         }
 
         [Fact]
@@ -131,6 +146,12 @@ namespace Login.Tests
         private static void Click(Browser admin, string userName)
         {
             admin.Submit(null, null, Regex.Match(RowHtml(admin, userName), @"__doPostBack\((?:'|&#39;)([^'&]*)").Groups[1].Value);
+        }
+
+        private static void Sort(Browser admin)
+        {
+            string grid = Regex.Match(admin.Html, @"__doPostBack\((?:'|&#39;)([^'&]*)(?:'|&#39;),(?:'|&#39;)Sort\$UserName").Groups[1].Value;
+            admin.Submit(null, null, grid, "Sort$UserName");
         }
 
         private static string[] UserNames(Browser admin)
