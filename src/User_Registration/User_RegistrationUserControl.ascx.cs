@@ -254,9 +254,9 @@ namespace Login.User_Registration
                 body = body.Replace("@@AltEmailAddress@@", txtAltEmailAddress.Text);
                 body = body.Replace("@@FirstName@@", txtFirstName.Text);
                 body = body.Replace("@@LastName@@", txtLastName.Text);
-                body = body.Replace("@@Password@@", txtPassword.Text);
+                body = body.Replace("@@Password@@", "********");
                 body = body.Replace("@@Question@@", QuestionText);
-                body = body.Replace("@@Answer@@", txtAnswer.Text);
+                body = body.Replace("@@Answer@@", "********");
             }
 
 

@@ -19,8 +19,10 @@ namespace Login.Tests
 
             Assert.Equal(Registered, browser.Text("lblMessage"));
             string mail = Assert.Single(Browser.Mails("accountmanager@localhost"), m => m.Contains(userName));
-            foreach (string value in new[] { "Grace", "Hopper", "alt." + userName, "Portugal", Forms.Password, Forms.Question, Forms.Answer })
+            foreach (string value in new[] { "Grace", "Hopper", "alt." + userName, "Portugal", Forms.Question })
                 Assert.Contains(value, mail);
+            Assert.DoesNotContain(Forms.Password, mail);
+            Assert.DoesNotContain(Forms.Answer, mail);
             Assert.False(new Browser().SignIn(userName, Forms.Password).SignedIn);
         }
 
