@@ -93,9 +93,9 @@ namespace Login.Forgot_Password
                     lblMessage.ForeColor = System.Drawing.Color.Red;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                lblMessage.Text = ex.ToString();
+                lblMessage.Text = "Your request could not be submitted, Please try again.";
                 lblMessage.ForeColor = System.Drawing.Color.Red;
             }
         }
