@@ -40,6 +40,8 @@ namespace Login
             {
                 resultFlag = false;
             }
+            smtpClnt.Dispose();
+            msgMail.Dispose();
             return resultFlag;
         }
     }

@@ -24,38 +24,40 @@ namespace Login
             SqlConnection myConnection;
             bool value = false;
 
-            myConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["AspNetSqlMembershipProvider"].ConnectionString);
-            myConnection.Open();
+            using (myConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["AspNetSqlMembershipProvider"].ConnectionString))
+            {
+                myConnection.Open();
 
-            SqlCommand myCommand = new SqlCommand("aspnet_Membership_CheckUserAvailability", myConnection);
-            myCommand.CommandType = CommandType.StoredProcedure;
+                SqlCommand myCommand = new SqlCommand("aspnet_Membership_CheckUserAvailability", myConnection);
+                myCommand.CommandType = CommandType.StoredProcedure;
 
-            SqlParameter newParameter = new SqlParameter();
+                SqlParameter newParameter = new SqlParameter();
 
-            newParameter.ParameterName = "@ApplicationName";
-            newParameter.SqlDbType = System.Data.SqlDbType.NVarChar;
-            newParameter.Value = "/";
+                newParameter.ParameterName = "@ApplicationName";
+                newParameter.SqlDbType = System.Data.SqlDbType.NVarChar;
+                newParameter.Value = "/";
 
-            // add parameter to command, which will be passed to the stored procedure
-            myCommand.Parameters.Add(newParameter);
+                // add parameter to command, which will be passed to the stored procedure
+                myCommand.Parameters.Add(newParameter);
 
-            newParameter = new SqlParameter();
-            newParameter.ParameterName = "@UserNameToMatch";
-            newParameter.SqlDbType = System.Data.SqlDbType.NVarChar;
-            newParameter.Value = emailAddress;
-            myCommand.Parameters.Add(newParameter);
+                newParameter = new SqlParameter();
+                newParameter.ParameterName = "@UserNameToMatch";
+                newParameter.SqlDbType = System.Data.SqlDbType.NVarChar;
+                newParameter.Value = emailAddress;
+                myCommand.Parameters.Add(newParameter);
 
-            newParameter = new SqlParameter();
-            newParameter.ParameterName = "@Available";
-            newParameter.SqlDbType = System.Data.SqlDbType.Bit;
-            newParameter.Direction = System.Data.ParameterDirection.Output;
-            myCommand.Parameters.Add(newParameter);
+                newParameter = new SqlParameter();
+                newParameter.ParameterName = "@Available";
+                newParameter.SqlDbType = System.Data.SqlDbType.Bit;
+                newParameter.Direction = System.Data.ParameterDirection.Output;
+                myCommand.Parameters.Add(newParameter);
 
-            myCommand.ExecuteNonQuery();
+                myCommand.ExecuteNonQuery();
 
-            value = Convert.ToBoolean(myCommand.Parameters["@Available"].Value);
+                value = Convert.ToBoolean(myCommand.Parameters["@Available"].Value);
 
-            myConnection.Close();
+                myConnection.Close();
+            }
 
             return value;
         }
@@ -68,17 +70,19 @@ namespace Login
         {
             SqlConnection myConnection;
 
-            myConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["AspNetSqlMembershipProvider"].ConnectionString);
-            myConnection.Open();
+            using (myConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["AspNetSqlMembershipProvider"].ConnectionString))
+            {
+                myConnection.Open();
 
-            SqlCommand myCommand = new SqlCommand("aspnet_Country_GetAllCountries", myConnection);
+                SqlCommand myCommand = new SqlCommand("aspnet_Country_GetAllCountries", myConnection);
 
-            SqlDataAdapter myAdapter = new SqlDataAdapter(myCommand);
-            DataSet dsCountries = new DataSet();
-            myAdapter.Fill(dsCountries);
+                SqlDataAdapter myAdapter = new SqlDataAdapter(myCommand);
+                DataSet dsCountries = new DataSet();
+                myAdapter.Fill(dsCountries);
 
-            myConnection.Close();
-            return dsCountries;
+                myConnection.Close();
+                return dsCountries;
+            }
         }
 
 
@@ -167,26 +171,28 @@ namespace Login
         {
             SqlConnection myConnection;
 
-            myConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["AspNetSqlMembershipProvider"].ConnectionString);
-            myConnection.Open();
+            using (myConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["AspNetSqlMembershipProvider"].ConnectionString))
+            {
+                myConnection.Open();
 
-            SqlCommand myCommand = new SqlCommand("aspnet_Membership_UpdateUserStatus", myConnection);
-            myCommand.CommandType = CommandType.StoredProcedure;
+                SqlCommand myCommand = new SqlCommand("aspnet_Membership_UpdateUserStatus", myConnection);
+                myCommand.CommandType = CommandType.StoredProcedure;
 
-            SqlParameter param = new SqlParameter();
-            param.ParameterName = "@UserId";
-            param.SqlDbType = System.Data.SqlDbType.UniqueIdentifier;
-            param.Value = userId;
-            myCommand.Parameters.Add(param);
+                SqlParameter param = new SqlParameter();
+                param.ParameterName = "@UserId";
+                param.SqlDbType = System.Data.SqlDbType.UniqueIdentifier;
+                param.Value = userId;
+                myCommand.Parameters.Add(param);
 
 
-            param = new SqlParameter();
-            param.ParameterName = "@IsApproved";
-            param.SqlDbType = System.Data.SqlDbType.Bit;
-            param.Value = isApproved;
-            myCommand.Parameters.Add(param);
+                param = new SqlParameter();
+                param.ParameterName = "@IsApproved";
+                param.SqlDbType = System.Data.SqlDbType.Bit;
+                param.Value = isApproved;
+                myCommand.Parameters.Add(param);
 
-            myCommand.ExecuteNonQuery();
+                myCommand.ExecuteNonQuery();
+            }
         }
 
 
@@ -209,24 +215,26 @@ namespace Login
             {
                 SqlConnection myConnection;
 
-                myConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["AspNetSqlMembershipProvider"].ConnectionString);
-                myConnection.Open();
+                using (myConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["AspNetSqlMembershipProvider"].ConnectionString))
+                {
+                    myConnection.Open();
 
-                SqlCommand myCommand = new SqlCommand("aspnet_Membership_GetAllUsersDetails", myConnection);
-                myCommand.CommandType = CommandType.StoredProcedure;
+                    SqlCommand myCommand = new SqlCommand("aspnet_Membership_GetAllUsersDetails", myConnection);
+                    myCommand.CommandType = CommandType.StoredProcedure;
 
-                SqlParameter newParameter = new SqlParameter();
+                    SqlParameter newParameter = new SqlParameter();
 
-                newParameter.ParameterName = "@ApplicationName";
-                newParameter.SqlDbType = System.Data.SqlDbType.NVarChar;
-                newParameter.Value = "/";
+                    newParameter.ParameterName = "@ApplicationName";
+                    newParameter.SqlDbType = System.Data.SqlDbType.NVarChar;
+                    newParameter.Value = "/";
 
-                // add parameter to command, which will be passed to the stored procedure
-                myCommand.Parameters.Add(newParameter);
+                    // add parameter to command, which will be passed to the stored procedure
+                    myCommand.Parameters.Add(newParameter);
 
-                SqlDataAdapter myAdapter = new SqlDataAdapter(myCommand);
+                    SqlDataAdapter myAdapter = new SqlDataAdapter(myCommand);
 
-                myAdapter.Fill(dtAllUsers);
+                    myAdapter.Fill(dtAllUsers);
+                }
 
                 for (int i = 0; i < dtAllUsers.Rows.Count; i++)
                 {
@@ -274,29 +282,31 @@ namespace Login
             {
                 SqlConnection myConnection;
 
-                myConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["AspNetSqlMembershipProvider"].ConnectionString);
-                myConnection.Open();
+                using (myConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["AspNetSqlMembershipProvider"].ConnectionString))
+                {
+                    myConnection.Open();
 
-                SqlCommand myCommand = new SqlCommand("aspnet_Membership_FindUsersDetailsByName", myConnection);
-                myCommand.CommandType = CommandType.StoredProcedure;
+                    SqlCommand myCommand = new SqlCommand("aspnet_Membership_FindUsersDetailsByName", myConnection);
+                    myCommand.CommandType = CommandType.StoredProcedure;
 
-                SqlParameter newParameter = new SqlParameter();
+                    SqlParameter newParameter = new SqlParameter();
 
-                newParameter.ParameterName = "@ApplicationName";
-                newParameter.SqlDbType = System.Data.SqlDbType.NVarChar;
-                newParameter.Value = "/";
-                // add parameter to command, which will be passed to the stored procedure
-                myCommand.Parameters.Add(newParameter);
+                    newParameter.ParameterName = "@ApplicationName";
+                    newParameter.SqlDbType = System.Data.SqlDbType.NVarChar;
+                    newParameter.Value = "/";
+                    // add parameter to command, which will be passed to the stored procedure
+                    myCommand.Parameters.Add(newParameter);
 
-                newParameter = new SqlParameter();
-                newParameter.ParameterName = "@UserNameToMatch";
-                newParameter.SqlDbType = System.Data.SqlDbType.NVarChar;
-                newParameter.Value = searchText;
-                myCommand.Parameters.Add(newParameter);
+                    newParameter = new SqlParameter();
+                    newParameter.ParameterName = "@UserNameToMatch";
+                    newParameter.SqlDbType = System.Data.SqlDbType.NVarChar;
+                    newParameter.Value = searchText;
+                    myCommand.Parameters.Add(newParameter);
 
-                SqlDataAdapter myAdapter = new SqlDataAdapter(myCommand);
+                    SqlDataAdapter myAdapter = new SqlDataAdapter(myCommand);
 
-                myAdapter.Fill(dtAllUsers);
+                    myAdapter.Fill(dtAllUsers);
+                }
 
                 for (int i = 0; i < dtAllUsers.Rows.Count; i++)
                 {

@@ -53,8 +53,14 @@ namespace Login.Forgot_Password
                 command.Parameters.Add(sqlOutputNumberParameter);
                 command.CommandType = System.Data.CommandType.StoredProcedure;
                 connection.Open();
-                command.ExecuteNonQuery();
-                connection.Close();
+                try
+                {
+                    command.ExecuteNonQuery();
+                }
+                finally
+                {
+                    connection.Close();
+                }
                 strUserGUID = sqlOutputParameter.Value.ToString();
                 strUniqueIdentifier = sqlOutputNumberParameter.Value.ToString();
                 if (strUserGUID == null || strUserGUID == "" || Convert.ToInt32(strUniqueIdentifier) < 0)

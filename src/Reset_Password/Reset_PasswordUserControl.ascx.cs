@@ -40,8 +40,14 @@ namespace Login.Reset_Password
 
                     command.CommandType = CommandType.StoredProcedure;
                     connection.Open();
-                    command.ExecuteNonQuery();
-                    connection.Close();
+                    try
+                    {
+                        command.ExecuteNonQuery();
+                    }
+                    finally
+                    {
+                        connection.Close();
+                    }
 
                     urlStatus = Status.Value.ToString();
                     lblQuestion.Text = Question.Value.ToString();
@@ -106,8 +112,15 @@ namespace Login.Reset_Password
                     command.Parameters.AddWithValue("@UserName", Request.QueryString["Name"].ToString());
                     command.CommandType = CommandType.StoredProcedure;
                     connection.Open();
-                    int status = command.ExecuteNonQuery();
-                    connection.Close();
+                    int status;
+                    try
+                    {
+                        status = command.ExecuteNonQuery();
+                    }
+                    finally
+                    {
+                        connection.Close();
+                    }
 
                     if (status == 1)
                     {
