@@ -1,24 +1,88 @@
+using System;
+using System.Linq;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Data.SqlClient;
+using Microsoft.SharePoint;
+using System.Web.Security;
+
 namespace Login.Change_Password
 {
-    using System.Web;
-    using System.Web.UI;
-    using System.Web.UI.WebControls;
-    using System.Web.UI.WebControls.WebParts;
-    using System.ComponentModel;
-    using Microsoft.SharePoint;
-    using Microsoft.SharePoint.WebControls;
-    using System.Web.Security;
-    using Login;
-
-    [ToolboxItemAttribute(false)]
-    public class Change_Password : WebPart
+    public partial class Change_PasswordUserControl : UserControl
     {
-        // Visual Studio might automatically update this path when you change the Visual Web Part project item.
-        private const string _ascxPath = @"~/_CONTROLTEMPLATES/Login/Change Password/Change PasswordUserControl.ascx";
-        protected override void CreateChildControls()
+
+        protected void Page_Load(object sender, EventArgs e)
         {
-            Control control = Page.LoadControl(_ascxPath);
-            Controls.Add(control);
+            try
+            {
+                string LoginName = string.Empty;
+                SPWeb objWeb = SPContext.Current.Web;
+               LoginName = objWeb.CurrentUser.LoginName.ToString();
+               if (LoginName.ToString().Contains("f|sqlmember|") == true )
+               {
+                   hdnFldUserID.Value = ((string)LoginName.ToString().Substring(LoginName.ToString().LastIndexOf("|"))).Trim('|').Trim().ToString();
+
+                   
+               }
+               else
+               {
+                   hdnFldUserID.Value = objWeb.CurrentUser.Name.ToString();
+               }
+            }
+            catch (Exception ex)
+            {
+                lblMessage.Text = ex.Message;
+                lblMessage.ForeColor = System.Drawing.Color.Red;
+            }
+        }
+
+        protected void imbCancel_Click(object sender, ImageClickEventArgs e)
+        {
+            txtPassword.Text = "";
+            txtChangePassword.Text = "";
+            txtConfirmPassword.Text = "";
+            lblMessage.Visible = false;
+        }
+
+        protected void imbChangePassword_Click(object sender, ImageClickEventArgs e)
+        {
+            MembershipUser userName = null;
+            lblMessage.Visible = true;
+            try
+            {
+                userName = Membership.GetAllUsers()[hdnFldUserID.Value];
+              
+                if (userName==null)
+                {
+                    lblMessage.Text = "Unable to find user " + HttpUtility.HtmlEncode(hdnFldUserID.Value);
+                    lblMessage.ForeColor = System.Drawing.Color.Red;
+                    return;
+                }
+               
+                if (txtConfirmPassword.Text.Trim() != txtChangePassword.Text.Trim())
+                {
+                    lblMessage.Text = "New password and Confirm password does not match";
+                    lblMessage.ForeColor = System.Drawing.Color.Red;
+                    return;
+                }
+
+                if (userName.ChangePassword(txtPassword.Text.Trim(), txtChangePassword.Text.Trim()) == true)
+                {
+                    lblMessage.ForeColor = System.Drawing.Color.Green;
+                    lblMessage.Text = "Your password has been changed successfully.";
+                }
+                else
+                {
+                    lblMessage.Text = "The old password is incorrect, please try again.";
+                    lblMessage.ForeColor = System.Drawing.Color.Red;
+                }
+            }
+            catch (Exception exc)
+            {
+                lblMessage.Text = "Error changing password: " + exc.Message;
+                lblMessage.ForeColor = System.Drawing.Color.Red;
+            }
         }
     }
 }
