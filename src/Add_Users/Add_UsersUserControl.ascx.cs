@@ -154,8 +154,8 @@ namespace Login.Add_Users
                                     profileBase.Save();
 
                                     objLoginUtility.CreateUserProfile(txtEmailAddress.Text, txtFirstName.Text, txtLastName.Text, ddlCountry.SelectedItem.Text, txtAltEmailAddress.Text);
-                                    Guid guidnn = new Guid(mu.ProviderUserKey.ToString());
-                                    objLoginUtility.ActivateUser(guidnn, true);
+                                    Guid userId = new Guid(mu.ProviderUserKey.ToString());
+                                    objLoginUtility.ActivateUser(userId, true);
                                     lblMessage.Text = "User has been registered successfully.";
 
                                     ResetValues();

@@ -117,7 +117,7 @@ namespace Login.Approve_Users
                     string FirstName = string.Empty;
                     string LastName = string.Empty;
                     string Country = string.Empty;
-                    string ALtEmail = string.Empty;
+                    string AltEmail = string.Empty;
 
                     string sCommandArg = e.CommandArgument.ToString();
                     string[] args = sCommandArg.Split(',');
@@ -140,7 +140,7 @@ namespace Login.Approve_Users
                             Country = newUserProfile.GetPropertyValue("Country").ToString();
 
                         if (newUserProfile.GetPropertyValue("AlternateEmailID") != null)
-                            ALtEmail = newUserProfile.GetPropertyValue("AlternateEmailID").ToString();
+                            AltEmail = newUserProfile.GetPropertyValue("AlternateEmailID").ToString();
                     }
                     catch { }
 
@@ -148,7 +148,7 @@ namespace Login.Approve_Users
 
                     if (prmStatus == false)
                     {
-                        objLoginUtility.CreateUserProfile(UserName, FirstName, LastName, Country, ALtEmail);
+                        objLoginUtility.CreateUserProfile(UserName, FirstName, LastName, Country, AltEmail);
                     }
 
                     objLoginUtility.ActivateUser(guid, !prmStatus);

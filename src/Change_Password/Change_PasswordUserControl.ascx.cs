@@ -47,13 +47,13 @@ namespace Login.Change_Password
 
         protected void imbChangePassword_Click(object sender, ImageClickEventArgs e)
         {
-            MembershipUser userName = null;
+            MembershipUser user = null;
             lblMessage.Visible = true;
             try
             {
-                userName = Membership.GetAllUsers()[hdnFldUserID.Value];
+                user = Membership.GetAllUsers()[hdnFldUserID.Value];
               
-                if (userName==null)
+                if (user==null)
                 {
                     lblMessage.Text = "Unable to find user " + HttpUtility.HtmlEncode(hdnFldUserID.Value);
                     lblMessage.ForeColor = System.Drawing.Color.Red;
@@ -67,7 +67,7 @@ namespace Login.Change_Password
                     return;
                 }
 
-                if (userName.ChangePassword(txtPassword.Text.Trim(), txtChangePassword.Text.Trim()) == true)
+                if (user.ChangePassword(txtPassword.Text.Trim(), txtChangePassword.Text.Trim()) == true)
                 {
                     lblMessage.ForeColor = System.Drawing.Color.Green;
                     lblMessage.Text = "Your password has been changed successfully.";

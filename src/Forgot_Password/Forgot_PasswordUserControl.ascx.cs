@@ -31,7 +31,7 @@ namespace Login.Forgot_Password
             try
             {
                 string strUserGUID = string.Empty;
-                string strUniqueIdentifier = string.Empty;
+                string strForgotID = string.Empty;
 
                 lblMessage.Visible = true;
 
@@ -62,8 +62,8 @@ namespace Login.Forgot_Password
                     connection.Close();
                 }
                 strUserGUID = sqlOutputParameter.Value.ToString();
-                strUniqueIdentifier = sqlOutputNumberParameter.Value.ToString();
-                if (strUserGUID == null || strUserGUID == "" || Convert.ToInt32(strUniqueIdentifier) < 0)
+                strForgotID = sqlOutputNumberParameter.Value.ToString();
+                if (strUserGUID == null || strUserGUID == "" || Convert.ToInt32(strForgotID) < 0)
                 {
                     lblMessage.Text = "Unable to find user " + HttpUtility.HtmlEncode(txtEmail.Text);
                     lblMessage.ForeColor = System.Drawing.Color.Red;
@@ -80,7 +80,7 @@ namespace Login.Forgot_Password
                     reader.Dispose();
                     body = body.Replace("@@mail@@", HttpUtility.HtmlEncode(txtEmail.Text));
                     SPSite objSite = SPContext.Current.Site;
-                    body = body.Replace("@@linkurlric@@", objSite.Url.ToString() + "/_layouts/ResetPasswordZALBELIA/Reset Password.aspx?ID=" + guid.ToString() + "&PageID=" + strUniqueIdentifier.ToString() + "&RICID=" + strUserGUID.ToString() + "&Name=" + HttpUtility.UrlEncode(txtEmail.Text.Trim()));
+                    body = body.Replace("@@linkurlric@@", objSite.Url.ToString() + "/_layouts/ResetPasswordZALBELIA/Reset Password.aspx?ID=" + guid.ToString() + "&PageID=" + strForgotID.ToString() + "&RICID=" + strUserGUID.ToString() + "&Name=" + HttpUtility.UrlEncode(txtEmail.Text.Trim()));
                 }
                 if (emailClass.SendMail(arryMail, string.Empty, string.Empty, "ZALBELIA Password Reset", body) == true)
                 {
