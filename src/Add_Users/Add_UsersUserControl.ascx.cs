@@ -139,9 +139,7 @@ namespace Login.Add_Users
                             MembershipCreateStatus mStatus;
                             MembershipUser mu;
 
-                            string ans = txtAnswer.Text;
-
-                            mu = Membership.CreateUser(txtEmailAddress.Text, txtPassword.Text, txtEmailAddress.Text, ddlQuestion.SelectedValue, ans, false, out mStatus);
+                            mu = Membership.CreateUser(txtEmailAddress.Text, txtPassword.Text, txtEmailAddress.Text, ddlQuestion.SelectedValue, txtAnswer.Text, false, out mStatus);
                             if (mStatus == MembershipCreateStatus.Success)
                             {
                                 try

@@ -125,7 +125,7 @@ namespace Login.Approve_Users
                     Guid guid = new Guid(args[0]);
                     bool prmStatus = Convert.ToBoolean(args[1]);
 
-                    UserName = args[2].ToString();
+                    UserName = args[2];
 
                     try
                     {
@@ -184,7 +184,7 @@ namespace Login.Approve_Users
             if (dt != null)
             {
                 dt.DefaultView.Sort = e.SortExpression + " " + GetSortDirection(e.SortExpression);
-                this.ViewState["Sort"] = dt.DefaultView.Sort.ToString();
+                this.ViewState["Sort"] = dt.DefaultView.Sort;
                 grdUsers.DataSource = Session["UsersTable"];
                 grdUsers.DataBind();
             }

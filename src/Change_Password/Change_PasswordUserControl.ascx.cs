@@ -19,9 +19,9 @@ namespace Login.Change_Password
                 string LoginName = string.Empty;
                 SPWeb objWeb = SPContext.Current.Web;
                LoginName = objWeb.CurrentUser.LoginName.ToString();
-               if (LoginName.ToString().Contains("f|sqlmember|") == true )
+               if (LoginName.Contains("f|sqlmember|") == true )
                {
-                   hdnFldUserID.Value = ((string)LoginName.ToString().Substring(LoginName.ToString().LastIndexOf("|"))).Trim('|').Trim().ToString();
+                   hdnFldUserID.Value = LoginName.Substring(LoginName.LastIndexOf("|")).Trim('|').Trim();
 
                    
                }

@@ -40,7 +40,7 @@ namespace Login.Forgot_Password
                 connection = new SqlConnection(ConfigurationManager.ConnectionStrings["AspNetSqlMembershipProvider"].ConnectionString);
                 command = new SqlCommand("aspnet_Users_GetUserID", connection);
                 command.Parameters.AddWithValue("@UserName", txtEmail.Text.Trim());
-                command.Parameters.AddWithValue("@GuidNumber", guid.ToString());
+                command.Parameters.AddWithValue("@GuidNumber", guid);
 
                 SqlParameter sqlOutputParameter = new SqlParameter("@UserId", SqlDbType.UniqueIdentifier);
                 sqlOutputParameter.Direction = ParameterDirection.Output;
@@ -80,7 +80,7 @@ namespace Login.Forgot_Password
                     reader.Dispose();
                     body = body.Replace("@@mail@@", HttpUtility.HtmlEncode(txtEmail.Text));
                     SPSite objSite = SPContext.Current.Site;
-                    body = body.Replace("@@linkurlric@@", objSite.Url.ToString() + "/_layouts/ResetPasswordZALBELIA/Reset Password.aspx?ID=" + guid.ToString() + "&PageID=" + strForgotID.ToString() + "&RICID=" + strUserGUID.ToString() + "&Name=" + HttpUtility.UrlEncode(txtEmail.Text.Trim()));
+                    body = body.Replace("@@linkurlric@@", objSite.Url.ToString() + "/_layouts/ResetPasswordZALBELIA/Reset Password.aspx?ID=" + guid + "&PageID=" + strForgotID + "&RICID=" + strUserGUID + "&Name=" + HttpUtility.UrlEncode(txtEmail.Text.Trim()));
                 }
                 if (emailClass.SendMail(arryMail, string.Empty, string.Empty, "ZALBELIA Password Reset", body) == true)
                 {

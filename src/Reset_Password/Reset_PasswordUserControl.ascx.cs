@@ -102,7 +102,7 @@ namespace Login.Reset_Password
                     return;
                 }
 
-                if (user.ChangePassword(pwd.ToString(), txtChangePassword.Text.Trim()))
+                if (user.ChangePassword(pwd, txtChangePassword.Text.Trim()))
                 {
 
                     command = new SqlCommand("aspnet_Users_GetForgotIDStatusUpdate", connection);

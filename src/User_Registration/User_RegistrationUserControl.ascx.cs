@@ -155,15 +155,13 @@ namespace Login.User_Registration
                     {
 
 
-                        string strAnswer = txtAnswer.Text;
-
                         MembershipCreateStatus memStatus;
                         MembershipUser memUser = Membership.CreateUser(
                             txtEmailAddress.Text,
                             txtPassword.Text,
                             txtEmailAddress.Text,
-                            ddlQuestion.SelectedValue.ToString(),
-                            strAnswer,
+                            ddlQuestion.SelectedValue,
+                            txtAnswer.Text,
                             false,
                             out memStatus);
 
@@ -262,10 +260,7 @@ namespace Login.User_Registration
 
             string strAccountManager = ConfigurationManager.AppSettings["BLAccountManager"].ToString();
             string[] arrAccountManager = { strAccountManager };
-            bool isSent;
-            isSent = objEmail.SendMail(arrAccountManager, string.Empty, string.Empty, "User Registration", body);
-
-            return isSent;
+            return objEmail.SendMail(arrAccountManager, string.Empty, string.Empty, "User Registration", body);
         }
 
         // Cancel button click
