@@ -34,7 +34,7 @@ namespace Login.Tests
             var browser = new Browser().Open(link).Submit("imbChangePassword", values);
             // Mono's ResetPassword may generate a password with a comma, which its ChangePassword then refuses;
             // the link stays unspent and the user tries again.
-            for (int attempt = 0; attempt < 5 && browser.Text("lblMessage").Contains("invalid format for oldPwd"); attempt++)
+            for (int attempt = 0; attempt < 5 && browser.Text("lblMessage").Contains("invalid format for oldPassword"); attempt++)
                 browser.Open(link).Submit("imbChangePassword", values);
             return browser;
         }
